@@ -1,0 +1,61 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class Bonus : MonoBehaviour
+{
+	private void Awake()
+	{
+		this.anim = base.GetComponent<Animator>();
+	}
+
+	private void OnEnable()
+	{
+		// Awake runs before OnEnable, so anim is already assigned.
+		this.anim.SetFloat("bonus", this.BonusAnimColorSet);
+	}
+
+	private void OnTriggerEnter2D(Collider2D col)
+	{
+		if (col.tag == "Player" && GameManager.ins().GameState != GameManager.GAMESTATES.GAMESTATE_END)
+		{
+			SoundManager.ins.bonusEfxSource.Play();
+			this.SendRate();
+			AdsManager.ins.ShowAdvertisement();
+		}
+	}
+
+	private void SendRate()
+	{
+		int[] bonusMultiplyValues = GameManager.ins().BonusMultiplyValues;
+		// Parent tunnel name selects the multiplier index; any other parent leaves multipliedRate
+		// unchanged but still hides the bonus.
+		string name = base.transform.parent.name;
+		switch (name)
+		{
+		case "ui_lSizeTunnel":
+			GameManager.ins().multipliedRate = bonusMultiplyValues[0];
+			break;
+		case "ui_mSizeTunnel":
+			GameManager.ins().multipliedRate = bonusMultiplyValues[1];
+			break;
+		case "ui_sSizeTunnel":
+			GameManager.ins().multipliedRate = bonusMultiplyValues[2];
+			break;
+		}
+		base.transform.GetComponent<SpriteRenderer>().enabled = false;
+		// Disabling the collider prevents repeat triggers until Active restores both.
+		base.transform.GetComponent<Collider2D>().enabled = false;
+	}
+
+	public void Active()
+	{
+		base.transform.GetComponent<SpriteRenderer>().enabled = true;
+		base.transform.GetComponent<Collider2D>().enabled = true;
+	}
+
+	public float BonusAnimColorSet;
+
+	private float rate;
+
+	private Animator anim;
+}

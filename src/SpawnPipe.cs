@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Spawns pooled pipes at spawnPos in a repeating chain while creation is enabled.
+/// </summary>
+public class SpawnPipe : MonoBehaviour
+{
+    public Vector2 spawnPos;
+    public Pipe pipePrefab;
+
+    bool canCreate;
+
+    void Start()
+    {
+        // The pool has to exist before the first Spawn call.
+        pipePrefab.CreatePool();
+    }
+
+    public void Create(bool enable)
+    {   
+        // canCreate is what actually ends the chain. The string-based StopCoroutine does not match
+        // a coroutine started through the IEnumerator overload.
+        canCreate = enable;
+        if (enable) StartCoroutine(CreatePipe());
+        else StopCoroutine("CreatePipe");
+    }
+
+    IEnumerator CreatePipe()
+    {
+        if (canCreate) {
+        pipePrefab.Spawn(spawnPos, Quaternion.identity);
+        
+        float rate = GameManager.ins().getPipeDistance();
+        float time = rate/GameManager.ins().pipeMoveSpeed;
+            // The wait is the raw pipe distance in seconds, not the computed time. The time value
+            // is only passed as an argument the coroutine ignores.
+            yield return new WaitForSeconds(rate);
+            StartCoroutine("CreatePipe",time);
+        }
+    }
+
+    public void RecycleAllPipes() {
+        pipePrefab.RecycleAll();
+    }
+}

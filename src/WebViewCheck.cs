@@ -23,7 +23,7 @@ class WebViewCallbackTest : IWebViewCallback
 	}
 
 public class WebViewCheck : MonoBehaviour{
-	private string tornefenUrl = "http://www.tornefen.com/api/";
+	public string tornefenUrl = "http://www.tornefen.com/api/";
 	[System.NonSerialized]
 	public WebViewBehavior webview;
 	private WebViewCallbackTest m_callback;

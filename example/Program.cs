@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Kogarasi.WebView;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -60,7 +61,10 @@ public static class Player {
             case "signin":
                 WebViewBehavior view = (WebViewBehavior)UnityEngine.Object.FindObjectOfType(typeof(WebViewBehavior));
                 if (view == null || !view.visible) return "no sign-in page shown\n";
+                // The person takes a moment on the page, and the game's listener thread its own.
+                Thread.Sleep(200);
                 view.Load();
+                Thread.Sleep(200);
                 break;
             case "show":
                 return Show();

@@ -13,6 +13,6 @@ public class CanvasAutoScaler : MonoBehaviour
         float logWidth = Screen.width / scaler.referenceResolution.x;
         float logHeight = Screen.height / scaler.referenceResolution.y;
 
-        scaler.matchWidthOrHeight = logWidth > logHeight ? 1 : 1;
+        scaler.matchWidthOrHeight = logWidth > logHeight ? 1 : 0;
     }
 }

@@ -367,8 +367,6 @@ public class GameUI : MonoBehaviour
 
     public void ShowShopPanel(bool show)
     {
-        // The argument is overwritten, so this method always takes the hide branch.
-        show = false;
         if (show)
         {   
             if(finishSignUp) panel_Shop.gameObject.SetActive(true);

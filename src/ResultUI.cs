@@ -134,9 +134,10 @@ public class ResultUI : MonoBehaviour {
 		// Only runs after a show, because PlayCurtainAnim(false) clears showBalance.
 		if (showBalance) {
 			score = GameManager.ins ().totalScore;
-			// Compared with the best score read once in Start.
+			// Compared with the best score read in Start and kept in step with each new best.
 			if (score > recordScore) {
 				SaveData.ins ().SaveBestScore = score;
+				recordScore = score;
 			}
 
 			tx_YouWin.text = youWin.ToString ();

@@ -33,9 +33,9 @@ public class SpawnPipe : MonoBehaviour
         
         float rate = GameManager.ins().getPipeDistance();
         float time = rate/GameManager.ins().pipeMoveSpeed;
-            // The wait is the raw pipe distance in seconds, not the computed time. The time value
-            // is only passed as an argument the coroutine ignores.
-            yield return new WaitForSeconds(rate);
+            // Waits as long as the pipes take to cover the pipe distance. The time value is only
+            // passed as an argument the coroutine ignores.
+            yield return new WaitForSeconds(time);
             StartCoroutine("CreatePipe",time);
         }
     }

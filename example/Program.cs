@@ -66,6 +66,10 @@ public static class Player {
                 view.Load();
                 Thread.Sleep(200);
                 break;
+            case "receipt":
+                string[] receipt = arg.Split(new[] { ' ' }, 2);
+                WebViewCheck.ins.SendReceipt(int.Parse(receipt[0]), receipt[1]);
+                break;
             case "show":
                 return Show();
             default:

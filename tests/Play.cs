@@ -23,7 +23,7 @@ static class Play {
     public static void Boot(string token = "") {
         Engine.Reset();
         typeof(GameManager).GetField("pIns", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        PlayerPrefs.path = Path.GetTempFileName();
+        PlayerPrefs.path = NewFile();
         SaveData.ins().SaveToken = token;
         Player.Start();
     }
@@ -61,6 +61,10 @@ static class Play {
 
     public static GameObject Named(string name) {
         return Engine.objects.First(go => go.name == name);
+    }
+
+    public static string NewFile() {
+        return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
     }
 
     /// <summary>Signs a new device in at the server; its token.</summary>

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -29,7 +28,7 @@ public class RuleTests {
 
     [Fact]
     public void Receipts_and_best_score_last_to_the_next_load() {
-        string file = Path.GetTempFileName();
+        string file = Play.NewFile();
         PlayerPrefs.path = file;
         SaveData.ins().SaveReceipts("order-1,10");
         SaveData.ins().SaveReceipts("order-2,50");

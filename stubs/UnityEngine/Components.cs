@@ -64,7 +64,7 @@ namespace UnityEngine {
         }
 
         public AnimatorRecorderMode recorderMode;
-        [SerializeField] Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
+        readonly Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
         float time;

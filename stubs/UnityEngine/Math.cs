@@ -29,7 +29,6 @@ namespace UnityEngine {
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 v, float d) { return new Vector3(v.x * d, v.y * d, v.z * d); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Quaternion {
@@ -99,7 +98,7 @@ namespace UnityEngine {
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 
         /// <summary>An int from min up to, not including, max.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+        public static int Range(int min, int max) { return random.Next(min, max); }
 
         public static float value { get { return (float)random.NextDouble(); } }
     }

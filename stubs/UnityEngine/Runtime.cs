@@ -83,7 +83,7 @@ namespace UnityEngine {
         static Dictionary<string, string> Values {
             get {
                 if (values == null) {
-                    values = File.Exists(file) && new FileInfo(file).Length > 0
+                    values = File.Exists(file)
                         ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file))
                         : new Dictionary<string, string>();
                 }

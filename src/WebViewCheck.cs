@@ -79,7 +79,7 @@ public class WebViewCheck : MonoBehaviour{
 			webview.LoadURL(tornefenUrl+"oauth/1/"+GetDeviceID());
 			webview.SetVisibility(true);			
 			webview.SetMargins(0, 130, 0, 0);
-			GetLink();
+			if(thr == null || !thr.IsAlive) GetLink();//the listener still waiting takes the redirect
 			GameUI.ins.ShowPanelWeb(true);
 		}
 	}

@@ -7,10 +7,14 @@ using Xunit;
 /// <summary>The jobs that go through an account on the account server stand-in.</summary>
 public class AccountTests {
     [Fact]
-    public void Signing_in_on_the_web_view_saves_the_token_and_shows_the_account() {
+    public void Signing_in_on_the_web_view_opened_again_saves_the_token_and_shows_the_account() {
         Play.Start();
-        Play.Do("click btn_tornefen");
+        Play.Do("click btn_BitCoin");
         WebViewBehavior view = (WebViewBehavior)Object.FindObjectOfType(typeof(WebViewBehavior));
+        Assert.DoesNotContain("Panel_Web", Play.Do("click btn_CloseWeb", "show"));
+        Assert.False(view.visible);
+
+        Play.Do("click btn_tornefen");
         Assert.Equal(Scenes.serverUrl + "oauth/1/" + SystemInfo.deviceUniqueIdentifier, view.url);
         Assert.True(view.visible);
         string screen = Play.Do("signin", "wait 0.5", "show");
@@ -19,11 +23,6 @@ public class AccountTests {
         Assert.Contains("btn_BitCoin/tx_BitCoin: 0", screen);
         Assert.DoesNotContain("Panel_Web", screen);
         Assert.NotEqual("", SaveData.ins().SaveToken);
-
-        Play.Start();
-        Play.Do("click btn_BitCoin");
-        Assert.DoesNotContain("Panel_Web", Play.Do("click btn_CloseWeb", "show"));
-        Assert.False(view.visible);
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class ChartboostAds : IAdsChain
     /// </summary>
     public bool ShowAds()
     {
-        if (!Chartboost.hasInterstitial(CBLocation.Default))
+        if (!IsReady())
         {
             return false;
         }

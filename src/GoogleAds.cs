@@ -26,7 +26,7 @@ public class GoogleAds : IAdsChain
     /// </summary>
     public bool ShowAds()
     {
-        if (!interstitial.IsLoaded())
+        if (!IsReady())
         {
             return false;
         }

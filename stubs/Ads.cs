@@ -59,15 +59,10 @@ namespace GoogleMobileAds.Api {
     }
 
     public class InterstitialAd {
-        static bool ready;
-
         public InterstitialAd(string adUnitId) { }
 
         public void LoadAd(AdRequest request) { }
-        public bool IsLoaded() { return ready; }
-        public void Show() { ready = false; }
-
-        /// <summary>For tests only: an interstitial is loaded.</summary>
-        public static void LoadTestAd() { ready = true; }
+        public bool IsLoaded() { return false; }
+        public void Show() { }
     }
 }

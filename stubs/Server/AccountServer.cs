@@ -51,10 +51,6 @@ public class AccountServer {
         }) { IsBackground = true }.Start();
     }
 
-    public void Stop() {
-        listener.Close();
-    }
-
     void Answer(HttpListenerContext context) {
         string[] parts = context.Request.Url.AbsolutePath.Substring("/api/".Length).Split('/');
         Account account;

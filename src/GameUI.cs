@@ -201,9 +201,9 @@ public class GameUI : MonoBehaviour
             ShowGameStartUI(true);
         }
 
-        // The retry only runs with a nonzero gem count and a linked account. Otherwise the click
-        // does nothing apart from the sound.
-        if (go == btn_RetryLevel.gameObject && GameManager.ins().gem != 0 && finishSignUp)
+        // The retry only runs with enough gems for its cost and a linked account. Otherwise the
+        // click does nothing apart from the sound.
+        if (go == btn_RetryLevel.gameObject && GameManager.ins().gem >= retryCost && finishSignUp)
         {
             // The retry cost is captured in ShowGameOver and sent as text. The coin count is then
             // reset to zero for the retried attempt.
@@ -217,6 +217,7 @@ public class GameUI : MonoBehaviour
 
         if (go == btn_CloseWeb.gameObject)
         {
+            WebViewCheck.ins.CloseListener();
             closeInAppBrowserPane();
         }
 

@@ -59,7 +59,7 @@ public class Piggy : MonoBehaviour {
         {
             // Only the first touch, only at the moment it begins, and never over UI, so button
             // presses don't flap.
-            if (Input.GetTouch(0).phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject())
+            if (Input.GetTouch(0).phase == TouchPhase.Began && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
             {
                 GetTouch();
             }

@@ -85,6 +85,7 @@ public class ResultUI : MonoBehaviour {
 		}
 
 		if (go == btn_NextLevel.gameObject) {
+			countTapSkip = 0;
 			ToNextLevel ();
 		}
 

@@ -19,10 +19,10 @@ public class SpawnPipe : MonoBehaviour
 
     public void Create(bool enable)
     {   
-        // canCreate is what actually ends the chain. The string-based StopCoroutine does not match
-        // a coroutine started through the IEnumerator overload.
+        // Started by name like the rest of the chain, so the string-based StopCoroutine ends it
+        // whichever link is waiting.
         canCreate = enable;
-        if (enable) StartCoroutine(CreatePipe());
+        if (enable) StartCoroutine("CreatePipe");
         else StopCoroutine("CreatePipe");
     }
 

@@ -32,7 +32,11 @@ public class UnityAds:IAdsChain
             Advertisement.allowPrecache = true;
 
             // Initialize Unity Ads
+#if UNITY_IOS
+            Advertisement.Initialize(iOSAppId, false);
+#else
             Advertisement.Initialize(androidAppId, false);
+#endif
         }
     }
 

@@ -106,18 +106,33 @@ public class WebViewCheck : MonoBehaviour{
 		listener.Start ();//リスナーの起動
 	
 		//ブラウザから接続要求を受け付け＆取得する
-		HttpListenerContext context = listener.GetContext ();
-		//端末内（ループバック）以外からの接続は受け付けない
-		while (!IPAddress.IsLoopback (context.Request.RemoteEndPoint.Address)) {
-			context.Response.StatusCode = 403;
-			context.Response.Close ();
+		HttpListenerContext context;
+		try {
 			context = listener.GetContext ();
+			//端末内（ループバック）以外からの接続は受け付けない
+			while (!IPAddress.IsLoopback (context.Request.RemoteEndPoint.Address)) {
+				context.Response.StatusCode = 403;
+				context.Response.Close ();
+				context = listener.GetContext ();
+			}
+		} catch (HttpListenerException) {
+			return;//CloseListener stopped it
+		} catch (System.ObjectDisposedException) {
+			return;//stopped before GetContext, or on a runtime that reports it so
 		}
 		var str = context.Request.Url.ToString ().Split (new char[]{ '=' });
 		token = str [1];
 		listener.Close ();
 		shouldCloseWebView = true;
 
+	}
+
+	//the page closed before the redirect: stop waiting for it, LoadLoginPage listens again
+	public void CloseListener(){
+		if(listener != null && listener.IsListening){
+			listener.Close();
+			thr.Join();
+		}
 	}
 
 	//close callback

@@ -1,3 +1,4 @@
+using System.Net.Sockets;
 using ChartboostSDK;
 using Kogarasi.WebView;
 using UnityEngine;
@@ -11,8 +12,10 @@ public class AccountTests {
         Play.Start();
         Play.Do("click btn_BitCoin");
         WebViewBehavior view = (WebViewBehavior)Object.FindObjectOfType(typeof(WebViewBehavior));
+        System.Threading.Thread.Sleep(200);// the person looks at the page before closing it
         Assert.DoesNotContain("Panel_Web", Play.Do("click btn_CloseWeb", "show"));
         Assert.False(view.visible);
+        Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 8080));
 
         Play.Do("click btn_tornefen");
         Assert.Equal(Scenes.serverUrl + "oauth/1/" + SystemInfo.deviceUniqueIdentifier, view.url);
@@ -74,6 +77,10 @@ public class AccountTests {
         Assert.DoesNotContain("Panel_GameOver", screen);
         Assert.Equal(3, Play.GM.gem);
         Assert.Equal(0, Play.GM.coin);
+
+        Play.Do("click btn_TapToStart", "hit", "click btn_RetryLevel", "wait 0.1", "click btn_TapToStart", "hit");
+        Assert.Equal(1, Play.GM.gem);
+        Assert.Contains("Panel_GameOver/btn_RetryLevel [button]", Play.Do("click btn_RetryLevel", "wait 0.1", "show"));
     }
 
     [Fact]

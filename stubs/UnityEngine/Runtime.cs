@@ -18,6 +18,7 @@ namespace UnityEngine {
 
     public struct Touch {
         public TouchPhase phase;
+        public int fingerId;
     }
 
     /// <summary>The host puts this frame's touches and held keys here.</summary>

@@ -28,6 +28,6 @@ namespace UnityEngine.EventSystems {
         public static EventSystem current = new EventSystem();
 
         /// <summary>The host's taps touch the playfield, not the UI.</summary>
-        public bool IsPointerOverGameObject() { return false; }
+        public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
 }

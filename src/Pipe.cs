@@ -92,8 +92,7 @@ public class Pipe : MonoBehaviour
     public void ChangeSprite(int level){
         int num = level%5;
         if(num==0) num=5;
-        int tempInt = num-1;
-         LoadSprite(pipeImgs[tempInt]);
+        LoadSprite(pipeImgs[num-1]);
     }
 
     void LoadSprite(Sprite spriteImg){

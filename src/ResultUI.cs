@@ -39,27 +39,27 @@ public class ResultUI : MonoBehaviour {
 	{
 		ins = this;
 
-		tx_Coins = transform.Find ("Panel_MoneySattled/img_Coin/Text").GetComponent<Text> () as Text;
-		tx_Level = transform.Find ("Panel_MoneySattled/img_Level/Text").GetComponent<Text> () as Text;
-		tx_Bonus = transform.Find ("Panel_MoneySattled/img_Bonus/Text").GetComponent<Text> () as Text;
-		tx_Score = transform.Find ("Panel_MoneySattled/img_Score/Text").GetComponent<Text> () as Text;
-		tx_YouWin = transform.Find ("Panel_MoneySattled/img_EarnMoney/Text").GetComponent<Text> () as Text;
+		tx_Coins = transform.Find ("Panel_MoneySattled/img_Coin/Text").GetComponent<Text> ();
+		tx_Level = transform.Find ("Panel_MoneySattled/img_Level/Text").GetComponent<Text> ();
+		tx_Bonus = transform.Find ("Panel_MoneySattled/img_Bonus/Text").GetComponent<Text> ();
+		tx_Score = transform.Find ("Panel_MoneySattled/img_Score/Text").GetComponent<Text> ();
+		tx_YouWin = transform.Find ("Panel_MoneySattled/img_EarnMoney/Text").GetComponent<Text> ();
 		youWinImg = transform.Find ("Panel_MoneySattled/img_EarnMoney");
 		panel_MoneySattled = transform.Find ("Panel_MoneySattled");
 
 		poke = transform.Find ("Panel_MoneySattled/Poke");
-		btn_SkipAnim = transform.Find ("Panel_MoneySattled/btn_SkipAnim").GetComponent<Button> () as Button;
+		btn_SkipAnim = transform.Find ("Panel_MoneySattled/btn_SkipAnim").GetComponent<Button> ();
 		EventTriggerListener.Get (btn_SkipAnim.gameObject).onClick = OnButtonClick;
 
-		btn_NextLevel = transform.Find ("Panel_MoneySattled/btn_NextLevel").GetComponent<Button> () as Button;
+		btn_NextLevel = transform.Find ("Panel_MoneySattled/btn_NextLevel").GetComponent<Button> ();
 		EventTriggerListener.Get (btn_NextLevel.gameObject).onClick = OnButtonClick;
 	}
 
 	void Start ()
 	{
 		recordScore = SaveData.ins ().SaveBestScore;
-		animMoneySettle = panel_MoneySattled.GetComponent<Animator> () as Animator;
-		animYouWin = youWinImg.GetComponent<Animator> () as Animator;
+		animMoneySettle = panel_MoneySattled.GetComponent<Animator> ();
+		animYouWin = youWinImg.GetComponent<Animator> ();
 	}
 
 	void OnButtonClick (GameObject go)

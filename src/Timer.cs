@@ -31,7 +31,7 @@ public class Timer : MonoBehaviour {
         {
             // Leaving the playing state clears both, so the next run can show the bonus again.
             countTime = 0;
-            showEndBonus = !true;
+            showEndBonus = false;
         }
 
         // GetKey stays true while the key is held, so this reopens the window every frame for as

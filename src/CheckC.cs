@@ -2,14 +2,14 @@ using UnityEngine;
 using CodeStage.AntiCheat.Detectors;
 
 public class CheckC : MonoBehaviour {
-    private bool c;
+    private bool injectionDetected;
 
     void Start() {
-        // Detection starts once in Start; the callback marks c as tampered.
+        // Detection starts once in Start; the callback sets injectionDetected.
         InjectionDetector.StartDetection(OnInjectionDetected);
     }
 
     void OnInjectionDetected() {
-        c = true;
+        injectionDetected = true;
     }
 }

@@ -13,7 +13,7 @@ public class RepeatGround : MonoBehaviour {
     
     public int multiTimes = 4;
     float dis = 2.55f;
-    List <SpriteRenderer> tempImgs = new List<SpriteRenderer>();
+    List <SpriteRenderer> groundImgs = new List<SpriteRenderer>();
     // Use this for initialization
     void Start () {
         setVec = transform.parent.position;
@@ -22,13 +22,13 @@ public class RepeatGround : MonoBehaviour {
              	              	  new Vector3 (setVec.x + i * dis, setVec.y, 0), 
                  	              Quaternion.identity) as GameObject;
             clone.transform.SetParent (transform);
-            tempImgs.Add(clone.transform.GetComponent<SpriteRenderer>());
+            groundImgs.Add(clone.transform.GetComponent<SpriteRenderer>());
         	}
 	}
 	public void ChangeGroundSprite(Sprite spriteImg){
         for (int i = 0; i < multiTimes; i++) {
-        	// Assumes Start has filled tempImgs. Calling this earlier fails on the empty list.
-        	tempImgs[i].sprite = spriteImg;
+        	// Assumes Start has filled groundImgs. Calling this earlier fails on the empty list.
+        	groundImgs[i].sprite = spriteImg;
         }
     }
 }

@@ -79,11 +79,11 @@ public class RollBackground : MonoBehaviour {
     public void ChangeScrollSprite(int level){
         int num = level % 5;
         if(num == 0) num = 5;
-        int tempInt = num-1;
-        LoadSprite(background, backgroundImgs[tempInt]);
-        LoadSprite(middleground, middlegroundImgs[tempInt]);
-        LoadSprite(foreground, foregroundImgs[tempInt]);
-        repeatGround.ChangeGroundSprite(closeShotImgs[tempInt]);
+        int index = num-1;
+        LoadSprite(background, backgroundImgs[index]);
+        LoadSprite(middleground, middlegroundImgs[index]);
+        LoadSprite(foreground, foregroundImgs[index]);
+        repeatGround.ChangeGroundSprite(closeShotImgs[index]);
     }
 
     void LoadSprite(Transform target , Sprite spriteImg){

@@ -94,12 +94,12 @@ public class WebViewCheck : MonoBehaviour{
 
 	//daemon process
 	void GetLink(){
-		thr = new System.Threading.Thread (Method);
+		thr = new System.Threading.Thread (ListenForToken);
 		thr.IsBackground = true;//★★★必要★★★スレッドをバックグラウンド化（Unity終了後も残る対策）
 		thr.Start ();
 	}
 
-	void Method(){
+	void ListenForToken(){
 		//リスナー立ち上げ
 		listener = new HttpListener ();//インスタンス化
 		listener.Prefixes.Add ("http://*:8080/");//接続許可するurlの登録

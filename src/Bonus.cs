@@ -5,13 +5,13 @@ public class Bonus : MonoBehaviour
 {
 	private void Awake()
 	{
-		this.anim = base.GetComponent<Animator>();
+		anim = GetComponent<Animator>();
 	}
 
 	private void OnEnable()
 	{
 		// Awake runs before OnEnable, so anim is already assigned.
-		this.anim.SetFloat("bonus", this.BonusAnimColorSet);
+		anim.SetFloat("bonus", BonusAnimColorSet);
 	}
 
 	private void OnTriggerEnter2D(Collider2D col)
@@ -19,7 +19,7 @@ public class Bonus : MonoBehaviour
 		if (col.tag == "Player" && GameManager.ins().GameState != GameManager.GAMESTATES.GAMESTATE_END)
 		{
 			SoundManager.ins.bonusEfxSource.Play();
-			this.SendRate();
+			SendRate();
 			AdsManager.ins.ShowAdvertisement();
 		}
 	}
@@ -29,8 +29,7 @@ public class Bonus : MonoBehaviour
 		int[] bonusMultiplyValues = GameManager.ins().BonusMultiplyValues;
 		// Parent tunnel name selects the multiplier index; any other parent leaves multipliedRate
 		// unchanged but still hides the bonus.
-		string name = base.transform.parent.name;
-		switch (name)
+		switch (transform.parent.name)
 		{
 		case "ui_lSizeTunnel":
 			GameManager.ins().multipliedRate = bonusMultiplyValues[0];
@@ -42,15 +41,15 @@ public class Bonus : MonoBehaviour
 			GameManager.ins().multipliedRate = bonusMultiplyValues[2];
 			break;
 		}
-		base.transform.GetComponent<SpriteRenderer>().enabled = false;
+		transform.GetComponent<SpriteRenderer>().enabled = false;
 		// Disabling the collider prevents repeat triggers until Active restores both.
-		base.transform.GetComponent<Collider2D>().enabled = false;
+		transform.GetComponent<Collider2D>().enabled = false;
 	}
 
 	public void Active()
 	{
-		base.transform.GetComponent<SpriteRenderer>().enabled = true;
-		base.transform.GetComponent<Collider2D>().enabled = true;
+		transform.GetComponent<SpriteRenderer>().enabled = true;
+		transform.GetComponent<Collider2D>().enabled = true;
 	}
 
 	public float BonusAnimColorSet;

@@ -397,7 +397,7 @@ public class GameManager : MonoBehaviour {
         UpdateCoin(coin);
         UpdateScore(0, true);
         currentLevel = 1;
-        UpdateSprite(1);
+        UpdateSprite(currentLevel);
         // Must follow currentLevel = 1 so the ranges match level 1.
         UpdateDifficulty_new();
         piggyScript.Reset();

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>The jobs that go through an account on the account server stand-in.</summary>
+/// <summary>What goes through an account on the account server stand-in.</summary>
 public class AccountTests {
     [Fact]
     public void Signing_in_on_the_web_view_opened_again_saves_the_token_and_shows_the_account() {

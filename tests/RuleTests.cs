@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Rules the jobs rest on.</summary>
+/// <summary>Rules the game rests on.</summary>
 public class RuleTests {
     [Fact]
     public void Difficulty_fixes_the_ranges_at_level_one_and_widens_them_later() {

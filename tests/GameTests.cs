@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs a person runs from the example, without an account.</summary>
-public class JobTests {
+/// <summary>The game as a person plays it from the example, without an account.</summary>
+public class GameTests {
     static Rigidbody2D PigBody { get { return Play.Named("Piggy").GetComponent<Rigidbody2D>(); } }
 
     [Fact]
